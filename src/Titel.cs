@@ -341,7 +341,12 @@ public class Titel : MonoBehaviour
     {
         if (mcPlayAndWin.visible == false)
         {
-            return;
+            mcPlayAndWin.rotation = 10;
+            mcPlayAndWin.visible = true;
+            mcMoreAbout.visible = false;
+            mcPlayAndWin.scaleX = 0.01f;
+            mcPlayAndWin.scaleY = 0.01f;
+            pumpkin.tweener.Tweener.addTween(mcPlayAndWin, new Hashtable{{"time",0.8f},{"rotation",-13}, {"scaleX",t_endScalePW}, {"scaleY",t_endScalePW}, {"transition","easeOutElastic"}});
         }
     }
 
@@ -413,9 +418,10 @@ public class Titel : MonoBehaviour
 
     public virtual void  hsLoadError ()
     {
-        // Column two is used for the message because it is the wide text column. Update overwrites
-        // it from Gamestats while the panel stays open.
+        // Column two is used for the message because it is the wide text column. Update copies it
+        // from Gamestats while the panel stays open, so the message is kept there too.
         mcHighscoreHS2.text = "Can't load scores. Please check your internet connection.";
+        Gamestats.hs_spalte2 = mcHighscoreHS2.text;
     }
 
     public virtual void  fnHideHS ()
