@@ -18,6 +18,7 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         public static string sceneName;
         internal static object pendingLevel;
+        private static long frames;
         private static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
 
         /// <summary>Puts a game object into the current scene and wakes its components.</summary>
@@ -30,7 +31,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            Time.time += Time.deltaTime;
+            Time.time = (float)(++frames / 60.0);
             StartAll();
             foreach (MonoBehaviour behaviour in Behaviours()) if (!behaviour.destroyed) Call(behaviour, "Update");
             foreach (var coroutine in routines.ToList())

@@ -187,7 +187,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        /// <summary>Seconds since the start, a fixed frame time added each frame.</summary>
+        /// <summary>Seconds since the start: frames run times the fixed frame time.</summary>
         public static float time { get; internal set; }
 
         public static float deltaTime => 1f / 60;

@@ -124,7 +124,7 @@ public static class Program
 
     private static void Show()
     {
-        Console.WriteLine("scene " + Host.sceneName);
+        Console.WriteLine($"screen {Host.sceneName} antiAliasing={QualitySettings.antiAliasing}");
         foreach ((Texture2D texture, float alpha) in GUI.drawn) Console.WriteLine($"texture {texture.name} alpha={F(alpha)}");
         foreach (DisplayObject o in Visible(stage))
         {

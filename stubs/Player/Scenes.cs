@@ -63,7 +63,8 @@ public static class Scenes
         var gameplay = ui.AddComponent<GameplayUI>();
         ui.AddComponent<AudioSource>();
 
-        GameObject action = Add("Action Camera", 0, 40, -100);
+        // CamPos moves the camera to x = 0 on this landscape screen.
+        GameObject action = Add("Action Camera", 5, 40, -100);
         var actionCam = action.AddComponent<Camera>();
         actionCam.orthographicSize = 80;
         action.AddComponent<CamPos>();
