@@ -80,11 +80,8 @@ public class StatsServer
         }
     }
 
-    private List<NameValueCollection> Entries(string game)
-    {
-        if (!games.ContainsKey(game ?? string.Empty)) games[game ?? string.Empty] = new List<NameValueCollection>();
-        return games[game ?? string.Empty];
-    }
+    private List<NameValueCollection> Entries(string game) =>
+        games.TryGetValue(game ?? string.Empty, out List<NameValueCollection> list) ? list : games[game ?? string.Empty] = new List<NameValueCollection>();
 
     private static void Answer(HttpListenerResponse response, string text)
     {
