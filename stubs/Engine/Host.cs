@@ -49,8 +49,7 @@ namespace UnityEngine
                 object level = pendingLevel;
                 pendingLevel = null;
                 int index = level is int i ? i : scenes.FindIndex(s => s.name == (string)level);
-                foreach (GameObject gameObject in objects) Destroy(gameObject, false);
-                objects.Clear();
+                foreach (GameObject gameObject in objects.ToList()) Destroy(gameObject);
                 routines.Clear();
                 sceneName = scenes[index].name;
                 Console.WriteLine("scene " + sceneName);
@@ -65,13 +64,13 @@ namespace UnityEngine
             Resume((owner, routine));
         }
 
-        internal static void Destroy(Object obj, bool leave = true)
+        internal static void Destroy(Object obj)
         {
             obj.destroyed = true;
             if (obj is GameObject gameObject)
             {
                 foreach (Component component in gameObject.components) component.destroyed = true;
-                if (leave) objects.Remove(gameObject);
+                objects.Remove(gameObject);
             }
             else if (obj is Component component)
                 component.gameObject.components.Remove(component);
@@ -83,13 +82,7 @@ namespace UnityEngine
             var clone = new GameObject(original.name + "(Clone)");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance) { [original] = clone, [original.transform] = clone.transform };
             foreach (Component component in original.components.Where(c => !(c is Transform)))
-            {
-                var copy = (Component)Activator.CreateInstance(component.GetType());
-                copy.gameObject = clone;
-                copy.name = clone.name;
-                clone.components.Add(copy);
-                map[component] = copy;
-            }
+                map[component] = clone.AddComponent(component.GetType());
             foreach (Component component in original.components)
                 for (Type type = component.GetType(); type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour); type = type.BaseType)
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -115,7 +108,7 @@ namespace UnityEngine
             }
         }
 
-        private static List<MonoBehaviour> Behaviours() => objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>().ToList()).ToList();
+        private static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
         private static void StartAll()
         {
