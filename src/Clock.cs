@@ -60,9 +60,10 @@ public class Clock
     {
         if (this.runs)
         {
-            // Stores elapsed milliseconds, rounded, e.g. 2.3456 s becomes 2346.
-            this.endTime = UnityEngine.Mathf.Round((UnityEngine.Time.time - this.startTime) * 1000);
+            // Stores elapsed milliseconds up to the pause, if paused, rounded, e.g. 2.3456 s becomes 2346.
+            this.endTime = UnityEngine.Mathf.Round(((this.paused ? this.pauseTime : UnityEngine.Time.time) - this.startTime) * 1000);
             this.runs = (false);
+            this.paused = false;
         }
     }
 

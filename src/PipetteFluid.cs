@@ -63,8 +63,8 @@ public void Update() {
  		camPosition.y = camPos;
  		actionCam.transform.position = camPosition;
  		
- 		if(actionCam.transform.position.y >= transform.position.y + camMaxHeight) {
- 		   	float camYVal = transform.position.y + camMaxHeight;
+ 		if(actionCam.transform.position.y >= camMaxHeight) {
+ 		   	float camYVal = camMaxHeight;
  		   	Vector3 camClamped = actionCam.transform.position;
  		   	camClamped.y = camYVal;
  		 	actionCam.transform.position = camClamped;

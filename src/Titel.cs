@@ -459,7 +459,7 @@ public class Titel : MonoBehaviour
             alphaBlende = alphaBlende + Time.deltaTime * 2;
             if (alphaBlende >= 1)
             {
-                Application.LoadLevel("Titel");
+                Application.LoadLevel("Gameplay");
             }
         }
         else if (fadeIn)

@@ -53,6 +53,15 @@ public class EngineTests
         clock.stopClock();
         Frames(60);
         Assert.Equal("0:02.250", clock.currentTime("0:00.000"));
+
+        clock.startClock();
+        clock.pauseClock();
+        Frames(60);
+        clock.stopClock();
+        Assert.Equal("0:00.000", clock.currentTime("0:00.000"));
+        clock.startClock();
+        Frames(30);
+        Assert.Equal("0:00.500", clock.currentTime("0:00.000"));
     }
 
     [Fact]
@@ -75,6 +84,19 @@ public class EngineTests
         stopped.stopClock();
         Assert.Equal("0:01.50", stopped.currentTime("0:00.00"));
         Assert.False(stopped.timeUp);
+    }
+
+    [Fact]
+    public void TitleFadeOutOpensTheGameplayScene()
+    {
+        Scenes.Register();
+        Application.LoadLevel("Titel");
+        Host.LoadPending();
+        var titel = Host.objects[0].GetComponent<Titel>();
+        titel.fnStartGame();
+        for (int i = 0; i < 60; i++) titel.Update();
+        Host.LoadPending();
+        Assert.Equal("Gameplay", Host.sceneName);
     }
 
     [Fact]

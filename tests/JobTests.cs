@@ -144,7 +144,7 @@ public class JobTests
     public void J9_ReadingTheLevel()
     {
         string[] screens = Screens(Run(Round.Replace("press mcMeasureLine", "show\npress mcMeasureLine").Replace("click mcStopKnob\nwait 2", "show")));
-        Assert.Contains("position=(0, 155, -100)", Line(screens[0], "object", "Action Camera"));
+        Assert.Contains("position=(10.5, 155, -100)", Line(screens[0], "object", "Action Camera"));
         Assert.Equal("0.00", Text(screens[0], "mcMeasureLine/valText"));
         Assert.Null(Line(screens[0], "clip", "mcStopKnob"));
         Assert.Equal("9.74", Text(screens[1], "mcMeasureLine/valText"));
@@ -228,6 +228,6 @@ public class JobTests
     public void J16_CamPosSetsTheCamerasX()
     {
         string screen = Screens(Run("click mcButtonPlayGame\nwait 1\nshow"))[0];
-        Assert.StartsWith("(0, 40,", Value(Line(screen, "object", "Action Camera"), "position"));
+        Assert.StartsWith("(10.5, 40,", Value(Line(screen, "object", "Action Camera"), "position"));
     }
 }

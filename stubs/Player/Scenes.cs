@@ -63,7 +63,7 @@ public static class Scenes
         var gameplay = ui.AddComponent<GameplayUI>();
         ui.AddComponent<AudioSource>();
 
-        // CamPos moves the camera to x = 0 on this landscape screen.
+        // CamPos moves the camera to x = 10.5 on this landscape screen.
         GameObject action = Add("Action Camera", 5, 40, -100);
         var actionCam = action.AddComponent<Camera>();
         actionCam.orthographicSize = 80;
