@@ -17,16 +17,22 @@ public class EngineTests
         for (int i = 0; i < count; i++) Host.Frame();
     }
 
-    private static GameplayUI Gameplay()
+    /// <summary>Opens one of the player's scenes; its first object holds the scene's script.</summary>
+    private static GameObject Open(string scene)
     {
         Scenes.Register();
+        Application.LoadLevel(scene);
+        Host.LoadPending();
+        return Host.objects[0];
+    }
+
+    private static GameplayUI Gameplay()
+    {
         Globals.playStatus = 0;
         Globals.addLevel = 0;
         Globals.inputVal = 0;
         Globals.colorChanged = false;
-        Application.LoadLevel("Gameplay");
-        Host.LoadPending();
-        return Host.objects[0].GetComponent<GameplayUI>();
+        return Open("Gameplay").GetComponent<GameplayUI>();
     }
 
     private static GameObject Object(string name) => Host.objects.First(o => o.name == name);
@@ -89,10 +95,7 @@ public class EngineTests
     [Fact]
     public void TitleFadeOutOpensTheGameplayScene()
     {
-        Scenes.Register();
-        Application.LoadLevel("Titel");
-        Host.LoadPending();
-        var titel = Host.objects[0].GetComponent<Titel>();
+        var titel = Open("Titel").GetComponent<Titel>();
         titel.fnStartGame();
         for (int i = 0; i < 60; i++) titel.Update();
         Host.LoadPending();
