@@ -49,11 +49,11 @@ public class Clock
     {
         if (!runs)
         {
-            this.timerTime = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(getTimerVal);
+            this.timerTime = System.Convert.ToSingle(getTimerVal);
             this.startTime = UnityEngine.Time.time;
-            this.isTimer = (true);
-            this.runs = (true);
-            this.timeUp = (false);
+            this.isTimer = true;
+            this.runs = true;
+            this.timeUp = false;
         }
     }
     public virtual void stopClock()
@@ -62,12 +62,11 @@ public class Clock
         {
             // Stores elapsed milliseconds up to the pause, if paused, rounded, e.g. 2.3456 s becomes 2346.
             this.endTime = UnityEngine.Mathf.Round(((this.paused ? this.pauseTime : UnityEngine.Time.time) - this.startTime) * 1000);
-            this.runs = (false);
+            this.runs = false;
             this.paused = false;
         }
     }
 
-    [Boo.Lang.DuckTypedAttribute]
     public virtual object currentTime(object getTimeFormat)
     {
         object result;
@@ -77,9 +76,9 @@ public class Clock
             if (this.paused)
             {
                 if (this.isTimer)
-                    result = convertTime((object)UnityEngine.Mathf.Round(this.timerTime - (this.pauseTime - this.startTime) * 1000), getTimeFormat);
+                    result = convertTime(UnityEngine.Mathf.Round(this.timerTime - (this.pauseTime - this.startTime) * 1000), getTimeFormat);
                 else
-                    result = convertTime((object)UnityEngine.Mathf.Round((this.pauseTime - this.startTime) * 1000), getTimeFormat);
+                    result = convertTime(UnityEngine.Mathf.Round((this.pauseTime - this.startTime) * 1000), getTimeFormat);
             }
             else if (this.isTimer)
             {
@@ -88,92 +87,90 @@ public class Clock
                 // shown.
                 if (!(remaining > 0))
                 {
-                    timeUp = (true);
-                    remaining = (0);
+                    timeUp = true;
+                    remaining = 0;
                 }
-                result = convertTime((object)remaining, getTimeFormat);
+                result = convertTime(remaining, getTimeFormat);
             }
             else
             {
                 float elapsed = UnityEngine.Mathf.Round((UnityEngine.Time.time - this.startTime) * 1000);
-                result = convertTime((object)elapsed, getTimeFormat);
+                result = convertTime(elapsed, getTimeFormat);
             }
         }
         else
-            result = !isTimer  ? convertTime(((object)(this.endTime)), getTimeFormat) : !timeUp  ? convertTime(((object)((this.timerTime - (this.endTime)))), getTimeFormat) : convertTime(((object)(0)), getTimeFormat);
+            result = !isTimer  ? convertTime(this.endTime, getTimeFormat) : !timeUp  ? convertTime(this.timerTime - this.endTime, getTimeFormat) : convertTime(0, getTimeFormat);
         return result;
     }
 
-    [Boo.Lang.DuckTypedAttribute]
-    public virtual object convertTime(object get_currenttime, object get_time_format)
+    public virtual object convertTime(object getCurrentTime, object getTimeFormat)
     {
-        float totalMs = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(get_currenttime);
-        float minutes = UnityEngine.Mathf.FloorToInt(totalMs / (60000));
-        float seconds = ((UnityEngine.Mathf.FloorToInt(totalMs / (1000))) - (((minutes * (60)))));
-        float millis = ((totalMs - (seconds * (1000))) - (((minutes * (60000)))));
+        float totalMs = System.Convert.ToSingle(getCurrentTime);
+        float minutes = UnityEngine.Mathf.FloorToInt(totalMs / 60000);
+        float seconds = UnityEngine.Mathf.FloorToInt(totalMs / 1000) - minutes * 60;
+        float millis = totalMs - seconds * 1000 - minutes * 60000;
         string min = null;
         string sec = null;
         string ms = null;
-        string hs = null;
+        string tenthsStr = null;
         string hundredthsStr = null;
-        object tf = get_time_format;
         object ret;
         // Formats are matched by exact string; an unknown format returns the raw millisecond
         // float.
-        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)(tf)), ((object)("0:00.000"))))
+        if (Equals(getTimeFormat, "0:00.000"))
         {
-            min = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(minutes)));
-            sec = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(seconds)));
+            min = string.Empty + minutes;
+            sec = string.Empty + seconds;
             if (seconds < 10)
-                sec = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition("0", sec)));
-            ms = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(millis)));
+                sec = "0" + sec;
+            ms = string.Empty + millis;
             // Pads millis to three digits: 5 becomes "005", 42 becomes "042".
             if (millis < 10)
-                ms = Boo.Lang.Runtime.RuntimeServices.op_Addition("0", ms);
+                ms = "0" + ms;
             if (millis < 100)
-                ms = Boo.Lang.Runtime.RuntimeServices.op_Addition("0", ms);
-            ret = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(min, ":"), sec), "."), ms);
+                ms = "0" + ms;
+            ret = min + ":" + sec + "." + ms;
         }
         else
-            if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)(tf)), ((object)("0:00.00"))))
+            if (Equals(getTimeFormat, "0:00.00"))
             {
-                min = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(minutes)));
-                sec = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(seconds)));
+                min = string.Empty + minutes;
+                sec = string.Empty + seconds;
                 if (seconds < 10)
-                    sec = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition("0", sec)));
+                    sec = "0" + sec;
                 // Hundredths drop the last millisecond digit: 257 ms becomes 25.
-                int hundredths = UnityEngine.Mathf.FloorToInt(millis / (10));
-                hundredthsStr = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(hundredths)));
+                int hundredths = UnityEngine.Mathf.FloorToInt(millis / 10);
+                hundredthsStr = string.Empty + hundredths;
                 if (hundredths < 10)
-                    hundredthsStr = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition("0", hundredthsStr)));
-                ret = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(min, ":"), sec), "."), hundredthsStr);
+                    hundredthsStr = "0" + hundredthsStr;
+                ret = min + ":" + sec + "." + hundredthsStr;
             }
             else
-                if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)(tf)), ((object)("0:00.0"))))
+                if (Equals(getTimeFormat, "0:00.0"))
                 {
-                    min = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(minutes)));
-                    sec = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(seconds)));
+                    min = string.Empty + minutes;
+                    sec = string.Empty + seconds;
                     if (seconds < 10)
-                        sec = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition("0", sec)));
+                        sec = "0" + sec;
                     // Tenths are not padded because FloorToInt(millis/100) is always a single
                     // digit.
-                    hs = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(UnityEngine.Mathf.FloorToInt(millis / (100)))));
-                    ret = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(min, ":"), sec), "."), hs);
+                    tenthsStr = string.Empty + UnityEngine.Mathf.FloorToInt(millis / 100);
+                    ret = min + ":" + sec + "." + tenthsStr;
                 }
                 else
-                    if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)(tf)), ((object)("0:00"))))
+                    if (Equals(getTimeFormat, "0:00"))
                     {
-                        min = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(minutes)));
-                        sec = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(seconds)));
+                        min = string.Empty + minutes;
+                        sec = string.Empty + seconds;
                         if (seconds < 10)
-                            sec = ((string)(Boo.Lang.Runtime.RuntimeServices.op_Addition("0", sec)));
-                        ret = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(min, ":"), sec);
+                            sec = "0" + sec;
+                        ret = min + ":" + sec;
                     }
                     else
-                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)(tf)), ((object)("plainSec"))))
+                        if (Equals(getTimeFormat, "plainSec"))
                         {
                             // Whole seconds including minutes: 1 min 15 s gives "75".
-                            sec = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, ((object)(seconds + minutes * 60)));
+                            sec = string.Empty + (seconds + minutes * 60);
                             ret = sec;
                         }
                         else

@@ -9,7 +9,7 @@ public class FluidParticles : UnityEngine.MonoBehaviour
         // Cubes the fill ratio and scales by 5, so ratio 1 gives 5 and ratio 2 gives 40 before
         // clamping.
         float lifetime = Globals.addLevel / Globals.valTillTurn * (Globals.addLevel / Globals.valTillTurn) * (Globals.addLevel / Globals.valTillTurn) * 5;
-        UnityEngine.MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("-> ",  (object)lifetime), "    Globals.addLevel: "),  (object)Globals.addLevel), "     Globals.valTillTurn: "),  (object)Globals.valTillTurn));
+        UnityEngine.MonoBehaviour.print("-> " + lifetime + "    Globals.addLevel: " + Globals.addLevel + "     Globals.valTillTurn: " + Globals.valTillTurn);
         if (lifetime > (9))
             lifetime = (9);
         if (lifetime < 1)
