@@ -45,31 +45,31 @@ public class FluidPipetteparticle : UnityEngine.MonoBehaviour
                 }
             }            
 		    // Colour is written every frame in play state, not only when it changes.
-		    UnityEngine.Color fluidColor = ((UnityEngine.Component)fluid.transform).renderer.material.color;
+		    UnityEngine.Color fluidColor = fluid.transform.renderer.material.color;
 		    fluidColor.r = valR;
 		    fluidColor.g = valG;
 		    fluidColor.b = valB;
 		    fluidColor.a = 1.0f;
-		    ((UnityEngine.Component)fluid.transform).renderer.material.color = fluidColor;
+		    fluid.transform.renderer.material.color = fluidColor;
 		    
-		    UnityEngine.Color ruehrerColor = ((UnityEngine.Component)ruehrer.transform).renderer.material.color;
+		    UnityEngine.Color ruehrerColor = ruehrer.transform.renderer.material.color;
 		    ruehrerColor.r = valR;
 		    ruehrerColor.g = valG;
 		    ruehrerColor.b = valB;
 		    ruehrerColor.a = 1.0f;
-		    ((UnityEngine.Component)ruehrer.transform).renderer.material.color = ruehrerColor;
+		    ruehrer.transform.renderer.material.color = ruehrerColor;
         }
     }
 
     public virtual System.Collections.IEnumerator emitParticle()
     {
-        ((UnityEngine.Component)this).particleSystem.Emit(1);
+        particleSystem.Emit(1);
         // Delay lets the drop fall before the sound and splash fire.
         yield return new UnityEngine.WaitForSeconds(1.18f);
         sndDrop();
         // Splash particles stop once red is fully saturated.
         if (valR < 1.0f)
-            ((FluidParticles)(object)fluidparticles.GetComponent(typeof(FluidParticles))).emitParticle();
+            fluidparticles.GetComponent<FluidParticles>().emitParticle();
         // Each drop adds 0.5; only drops past the threshold are counted in tropfAfterSwitch.
         Globals.addLevel += 0.5f;
         if (Globals.addLevel > Globals.valTillTurn)

@@ -9,7 +9,6 @@ public void Start() {
 }
 
 public void Update () {
- bool colorFlag = true;
  // Input 0 to 100 maps to 0 to 180 degrees; above 90 it wraps negative, so 60 gives 108, shown as
  // -72.
  rotAngle = Globals.inputVal * 1.8f;
@@ -19,6 +18,6 @@ public void Update () {
  transform.localEulerAngles = angles;
  // Play advances only when the handle is fully closed, enough was added and the colour has
  // changed.
- if(Globals.inputVal == 0 && Globals.playStatus == 1 && Globals.valTillTurn <= Globals.addLevel && Globals.colorChanged == colorFlag) Globals.playStatus = 2; 
+ if(Globals.inputVal == 0 && Globals.playStatus == 1 && Globals.valTillTurn <= Globals.addLevel && Globals.colorChanged) Globals.playStatus = 2; 
 }
 }

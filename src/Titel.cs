@@ -263,7 +263,7 @@ public class Titel : MonoBehaviour
         // The right strip covers the whole right third plus 5 pixels of overlap with the frame.
         // The extra 0.1 in scale and the start at -1 leave no gap at the edges.
         mcBorderR.scaleX = ((Screen.width / 3)+5) / mcBorderR.width + 0.1f;
-        mcBorderR.scaleY = Screen.height / mcBorderR.height  + (float)0.1;
+        mcBorderR.scaleY = Screen.height / mcBorderR.height  + 0.1f;
         stage.addChild(mcBorderR);
 
         // Logo
@@ -504,7 +504,7 @@ public class Titel : MonoBehaviour
         // Hover switches to frame 2 only for fully opaque clips, so clips faded by alpha show no
         // hover state. Frame 1 is the normal state that every button is stopped on in Start.
         if (btn.alpha == 1)
-            btn.gotoAndStop(1 + 1);
+            btn.gotoAndStop(2);
     }
 
     public virtual void  onButtonLeave (pumpkin.events.MouseEvent e)

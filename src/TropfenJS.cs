@@ -16,10 +16,10 @@ public class TropfenJS : UnityEngine.MonoBehaviour
 		// this script are destroyed once it falls under -41.
 		if (!(tropfenSphere.transform.position.y >= -41))
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object) tropfenSphere);
+			UnityEngine.Object.Destroy(tropfenSphere);
 			// Destroying this component stops further Update calls; without it, the next frame
 			// would read the transform of a destroyed sphere.
-			UnityEngine.Object.Destroy((UnityEngine.Object) this);
+			UnityEngine.Object.Destroy(this);
 		}
 	}
 	
