@@ -14,14 +14,11 @@ public void Start() {
 }
 
 public void Update() {
- float fillStep;
- float xVal;
- float fTropf;
+ float fluidTop;
  float camMaxHeight = 130.0f;
  float camPos;
  
  if(Globals.playStatus == 1) {
-     fillStep = Time.deltaTime * Globals.inputVal / 20;
     
      if(Globals.fillLevel < 0) Globals.fillLevel = 0;
      // The displayed level trails the real one by at most 0.5 and drops 0.1 per frame, so the
@@ -64,16 +61,15 @@ public void Update() {
  		actionCam.transform.position = camPosition;
  		
  		if(actionCam.transform.position.y >= camMaxHeight) {
- 		   	float camYVal = camMaxHeight;
  		   	Vector3 camClamped = actionCam.transform.position;
- 		   	camClamped.y = camYVal;
+ 		   	camClamped.y = camMaxHeight;
  		 	actionCam.transform.position = camClamped;
  		}
  		
  	} else {
-		fTropf = transform.position.y + transform.localScale.z / 2 * 10;
-		// Top of the fluid column, converted and rounded to two decimals; fTropf 110.75 gives 10.
-		Globals.correctVal = Mathf.Round((169.5f - fTropf)/5.875f*100)/100;
+		fluidTop = transform.position.y + transform.localScale.z / 2 * 10;
+		// Top of the fluid column, converted and rounded to two decimals; a top at 110.75 gives 10.
+		Globals.correctVal = Mathf.Round((169.5f - fluidTop)/5.875f*100)/100;
 		Globals.playStatus = 3;
  	}
  }
@@ -81,7 +77,7 @@ public void Update() {
 }
 
 public void addTropfen() {
- GameObject tropf = (GameObject)Instantiate(tropfen, new Vector3(0.5f, -2, 2), transform.rotation);
+ Instantiate(tropfen, new Vector3(0.5f, -2, 2), transform.rotation);
 }
 
 	
