@@ -69,11 +69,11 @@ public class GameplayUI : MonoBehaviour {
 	public void Start () {
 		stage = MovieClipOverlayCameraBehaviour.instance.stage;
 		
-		float tmp1 = Screen.width/768f;
-		float tmp2 = Screen.height/1024f;
+		float scalex = Screen.width/768f;
+		float scaley = Screen.height/1024f;
 		// The smaller of the two ratios to a 768x1024 layout is used so clips fit both ways. For
 		// example, 1536x1024 gives 2 and 1, so the scale is 1.
-		if (tmp1 > tmp2) {MovieClipScale = tmp2;} else {MovieClipScale = tmp1;}
+		if (scalex > scaley) {MovieClipScale = scaley;} else {MovieClipScale = scalex;}
 		 
 		mcCornerLT = new MovieClip("FlashRes/Rahmen.swf:mcCornerLT");
 		mcCornerRT = new MovieClip("FlashRes/Rahmen.swf:mcCornerRT");
@@ -238,10 +238,10 @@ public class GameplayUI : MonoBehaviour {
 		mcClock.scaleY = MovieClipScale;
 		stage.addChild(mcClock);
 		
-		Vector3 tmpMes = actionCam.WorldToScreenPoint(measurelinePt.transform.position);
-		print(tmpMes);
-		mcMeasureLine.x = tmpMes.x;
-		mcMeasureLine.y = tmpMes.y;
+		Vector3 measureLineScreenPos = actionCam.WorldToScreenPoint(measurelinePt.transform.position);
+		print(measureLineScreenPos);
+		mcMeasureLine.x = measureLineScreenPos.x;
+		mcMeasureLine.y = measureLineScreenPos.y;
 		mcMeasureLine.scaleX = MovieClipScale;
 		mcMeasureLine.scaleY = MovieClipScale;
 		stage.addChild(mcMeasureLine);
@@ -446,13 +446,13 @@ public class GameplayUI : MonoBehaviour {
 		}
 		if (Globals.playStatus == 3) {
 			mcMeasureLine.visible = true;
-			float tmpreset;
-			float tmpr1;
-			float tmpr2;
+			float lineYBefore;
+			float camYBefore;
+			float pointYBefore;
 			if (doMeasureLineDrag) {
-				tmpreset = mcMeasureLine.y;
-				tmpr1 = actionCam.transform.position.y;
-				tmpr2 = measurelinePt.transform.position.y;
+				lineYBefore = mcMeasureLine.y;
+				camYBefore = actionCam.transform.position.y;
+				pointYBefore = measurelinePt.transform.position.y;
 				mcMeasureLine.y = stage.mouseY;
 				// The camera follows the drag by one tenth of the line's pixel movement since the
 				// previous frame. savedYML holds the line's y from the last frame in state 3.
@@ -463,10 +463,10 @@ public class GameplayUI : MonoBehaviour {
 				// Stage y grows downward while Unity screen y grows upward, so the line's y is
 				// flipped before projecting into the world.
 				Vector3 vec = new Vector3 (mcMeasureLine.x, Screen.height-mcMeasureLine.y, 0);
-				var tmp1 = actionCam.ScreenToWorldPoint(vec).y;
-				var tmp2 = measurelinePt.transform.position;
-				tmp2.y = tmp1;
-				measurelinePt.transform.position = tmp2;
+				var worldY = actionCam.ScreenToWorldPoint(vec).y;
+				var pointPos = measurelinePt.transform.position;
+				pointPos.y = worldY;
+				measurelinePt.transform.position = pointPos;
 				// Maps the world height of the measuring point to a reading with two decimals. For
 				// example, y = 110.75 gives (169.5 - 110.75) / 5.875 = 10.00. Readings 0 to 25
 				// correspond to y from 169.5 down to 22.625.
@@ -475,15 +475,13 @@ public class GameplayUI : MonoBehaviour {
 				// camera height and the measuring point all go back to the values captured before
 				// the move, and the reading is recomputed from the restored point.
 				if (Globals.measuredVal < 0 || Globals.measuredVal > 25) {
-					mcMeasureLine.y = tmpreset;
-					var tmpr3 = tmpr1;
-					var tmpr4 = actionCam.transform.position;
-					tmpr4.y = tmpr3;
-					actionCam.transform.position = tmpr4;
-					var tmpr5 = tmpr2;
-					var tmpr6 = measurelinePt.transform.position;
-					tmpr6.y = tmpr5;
-					measurelinePt.transform.position = tmpr6;
+					mcMeasureLine.y = lineYBefore;
+					var camRestored = actionCam.transform.position;
+					camRestored.y = camYBefore;
+					actionCam.transform.position = camRestored;
+					var pointRestored = measurelinePt.transform.position;
+					pointRestored.y = pointYBefore;
+					measurelinePt.transform.position = pointRestored;
 					Globals.measuredVal = Mathf.Round(((169.5f - measurelinePt.transform.position.y)/5.875f)*100)/100;
 				}
 				
@@ -491,25 +489,22 @@ public class GameplayUI : MonoBehaviour {
 				// Pads the reading to two decimals by its string length. "5" becomes "5.00" and
 				// "5.5" becomes "5.50". For values of 10 or more, "12" becomes "12.00" and "12.5"
 				// becomes "12.50". Strings of any other length are shown as they are.
-				string tmpD = "" + Globals.measuredVal+ "";
+				string reading = "" + Globals.measuredVal;
 				if (Globals.measuredVal < 10) {
-					if (tmpD.Length == 1) {tmpD= tmpD+ ".00";}
-					if (tmpD.Length == 3) {tmpD= tmpD+ "0";}
+					if (reading.Length == 1) {reading = reading + ".00";}
+					if (reading.Length == 3) {reading = reading + "0";}
 				} else {
-					if (tmpD.Length == 2) {tmpD= tmpD+ ".00";}
-					if (tmpD.Length == 4) {tmpD= tmpD+ "0";}
+					if (reading.Length == 2) {reading = reading + ".00";}
+					if (reading.Length == 4) {reading = reading + "0";}
 				}
-				mcMeasureLineValText.text = "" + tmpD+ "";
+				mcMeasureLineValText.text = reading;
 			} else {
-				var tmp4X = measurelinePt.transform.position.x;
-				var tmp4Y = measurelinePt.transform.position.y;
-				var tmp4Z = measurelinePt.transform.position.z;
-				Vector3 pos = new Vector3(tmp4X, tmp4Y, tmp4Z);
+				Vector3 pos = measurelinePt.transform.position;
             	Vector3 worldToScreen = actionCam.WorldToScreenPoint(pos);
             	mcMeasureLine.x = worldToScreen.x;
             	// The same flip in reverse: the world point's screen y is turned back into stage
             	// y, so the line stays attached to the point while it is not dragged.
-            	mcMeasureLine.y = 0 + Screen.height - worldToScreen.y;
+            	mcMeasureLine.y = Screen.height - worldToScreen.y;
             	// The stop button only appears once a positive reading exists, so a round cannot
             	// be stopped before anything was measured.
             	if (Globals.measuredVal > 0) {mcStopKnob.visible = true;}
@@ -539,20 +534,20 @@ public class GameplayUI : MonoBehaviour {
 		
 		// A base rating of 100 loses 5 per unit of tropfAfterSwitch and never drops below 1. For
 		// example, 3 gives 85.
-		var tmpAcc1 = 100 - Mathf.Abs(Globals.tropfAfterSwitch)*5;
-		if (tmpAcc1 < 1) {tmpAcc1 = 1;}
+		var accuracy1 = 100 - Mathf.Abs(Globals.tropfAfterSwitch)*5;
+		if (accuracy1 < 1) {accuracy1 = 1;}
 		// The gap between the correct and measured readings is multiplied by 10, and each
 		// resulting unit costs 5 points, with a floor of 1. For example, a gap of 0.5 gives 5,
 		// which gives 75.
-		var tmpVar2 = Mathf.Abs(Globals.correctVal - Globals.measuredVal)*10;
-		var tmpAcc2 = Mathf.Round(100 - Mathf.Abs(tmpVar2)*5);
-		if (tmpAcc2 < 1) {tmpAcc2 = 1;}
+		var readingGap = Mathf.Abs(Globals.correctVal - Globals.measuredVal)*10;
+		var accuracy2 = Mathf.Round(100 - Mathf.Abs(readingGap)*5);
+		if (accuracy2 < 1) {accuracy2 = 1;}
 		mcResultContestTF1.text = "" + myClock.convertTime(endTime, "0:00.00");
-		mcResultContestTF2.text = "" + tmpAcc1+ "";
-		mcResultContestTF3.text = "" + tmpAcc2+ "";
+		mcResultContestTF2.text = "" + accuracy1;
+		mcResultContestTF3.text = "" + accuracy2;
 		// The score is the time factor times both ratings. For example, endTime = 100000 with
 		// ratings 85 and 75 gives (30 - 10) * 85 * 75 = 127500.
-		Globals.score = (int)Mathf.Round((30 - endTime/10000) * tmpAcc1 * tmpAcc2);
+		Globals.score = (int)Mathf.Round((30 - endTime/10000) * accuracy1 * accuracy2);
 		mcResultContestTF4.text = "" + Globals.score+ "";
 		// These listeners are added only here, after the result panel appears, so save and cancel
 		// do nothing before the round ends.
@@ -572,37 +567,37 @@ public class GameplayUI : MonoBehaviour {
 		mcResultCb2.gotoAndStop(1);
 		mcResultCb3.gotoAndStop(1);
 		mcResultCb4.gotoAndStop(1);
-		bool tmpOK = true;
+		bool allValid = true;
 		if (mcResultContestInput1.text != string.Empty) {
 			Globals.userName = mcResultContestInput1.text;
 		} else {
 			mcResultCb1.gotoAndStop(2);
-			tmpOK = false;
+			allValid = false;
 		}
 		
 		if (VerifyEmailAddress(mcResultContestInput2.text)) {
 			Globals.userMail = mcResultContestInput2.text;
 		} else {
 			mcResultCb2.gotoAndStop(2);
-			tmpOK = false;
+			allValid = false;
 		}
 		
 		if (mcResultContestInput3.text != string.Empty) {
 			Globals.userPhone = mcResultContestInput3.text;
 		} else {
 			mcResultCb3.gotoAndStop(2);
-			tmpOK = false;
+			allValid = false;
 		}
 		
 		if (mcResultContestInput4.text != string.Empty) {
 			Globals.userCountry = mcResultContestInput4.text;
 		} else {
 			mcResultCb4.gotoAndStop(2);
-			tmpOK = false;
+			allValid = false;
 		}
 		
 		// Details are stored locally and sent only when all four fields pass.
-		if (tmpOK) {
+		if (allValid) {
 			PlayerPrefs.SetString("userName", Globals.userName);
 			PlayerPrefs.SetString("userMail", Globals.userMail);
 			PlayerPrefs.SetString("userPhone", Globals.userPhone);
