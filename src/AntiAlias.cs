@@ -1,5 +1,5 @@
 /// <summary>
-/// Placeholder behaviour with no logic; colour change lives in FluidPipetteparticle.
+/// Sets the game's anti-aliasing when it starts.
 /// </summary>
 [System.Serializable]
 public class AntiAlias : UnityEngine.MonoBehaviour 
