@@ -13,7 +13,7 @@ namespace CompilerGenerated
 			this.Listener = from;
 		}
 		
-		protected FocusEventCallback Listener;
+		private FocusEventCallback Listener;
 		
 		public void Invoke(pumpkin.events.CEvent e)
 		{
@@ -37,7 +37,7 @@ namespace CompilerGenerated
 			this.Listener = from;
 		}
 		
-		protected VoidCallback Listener;
+		private VoidCallback Listener;
 		
 		public void Invoke(pumpkin.events.CEvent e)
 		{
@@ -60,7 +60,7 @@ namespace CompilerGenerated
 			this.Listener = from;
 		}
 		
-		protected MouseEventCallback Listener;
+		private MouseEventCallback Listener;
 		
 		public void Invoke(pumpkin.events.CEvent e)
 		{
